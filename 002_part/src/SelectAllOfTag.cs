@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members of its own.
+/// </summary>
+public class SelectAllOfTag : ScriptableObject {
+}
