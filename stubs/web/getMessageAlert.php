@@ -1,0 +1,1 @@
+Welcome to the fortress! New maps every week.
