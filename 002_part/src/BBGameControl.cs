@@ -53,6 +53,8 @@ public class BBGameControl : Photon.MonoBehaviour
     public MultiplayerChat _chat;
 
     bool leavingRoom = false;
+    // Time of the next connection attempt.
+    float timer = 0;
 
     public GameObject startInfoGuiTextALONE;
     public GameObject startInfoGuiTextMOBILE;
@@ -205,12 +207,10 @@ public class BBGameControl : Photon.MonoBehaviour
 			return;
 		}
 		
-		// timer is a local reset to 0 every frame, so the 3-second spacing does not carry over
-		// between frames: while disconnected, Connect is attempted on every Update. Example: at
-		// Time.time 10, timer becomes 10 - deltaTime, the loop body runs once, timer grows by 3
-		// and the loop ends.
+		// timer is kept across frames, so while disconnected Connect is attempted once every
+		// reconnect_dt seconds. Example: at Time.time 10 with timer far behind, timer becomes
+		// 10 - deltaTime, the loop body runs once, timer grows by 3 and the loop ends.
 		float reconnect_dt = 3.0f;
-		float timer = 0;
 		
         
 		if(!PhotonNetwork.connected)

@@ -153,9 +153,21 @@ public class BBStartGame : MonoBehaviour {
 				
 		}
 		
+		/// <summary>
+		/// Stores the region BBGameControl connects to: 1 US, 2 EU, 3 Asia, anything else 0, the
+		/// default cloud.
+		/// </summary>
 		void onServerSelectionChange(string _selected){
 				Debug.Log("onServerSelectionChange : "+_selected);
-				
+				if(_selected.Contains("US")){
+						PlayerPrefs.SetInt("serverRegion", 1);
+				}else if(_selected.Contains("EU")){
+						PlayerPrefs.SetInt("serverRegion", 2);
+				}else if(_selected.Contains("Asia")){
+						PlayerPrefs.SetInt("serverRegion", 3);
+				}else{
+						PlayerPrefs.SetInt("serverRegion", 0);
+				}
 		}
 		
 		void onQualitySelectionChange(string _selected){

@@ -20,7 +20,8 @@ public class destroyObjAfterSec : MonoBehaviour {
 
 		
 		/// <summary>
-		/// Chooses the version string shown with the web message. Unknown platforms show "0.0".
+		/// Chooses the version string shown with the web message, then fetches the message and the
+		/// players' count. Unknown platforms show "0.0".
 		/// </summary>
 		void Start () {
 				//Set current Version
@@ -33,7 +34,7 @@ public class destroyObjAfterSec : MonoBehaviour {
 				else if(Application.platform == RuntimePlatform.OSXPlayer){
 						currentVersion = MACVersion;
 				}
-				else if(Application.platform == RuntimePlatform.OSXPlayer){
+				else if(Application.platform == RuntimePlatform.BlackBerryPlayer){
 						currentVersion = BBVersion;
 				}else{
 						currentVersion = "0.0";
@@ -42,6 +43,9 @@ public class destroyObjAfterSec : MonoBehaviour {
 				
 				// The message object disappears after secToDestroy seconds, 10 by default.
 				Destroy(webMesssage,secToDestroy);
+				
+				StartCoroutine(GetScore(GetHighscoreUrl));
+				StartCoroutine(GetRoomPlayersNum(GetPlayersRoomNumUrl));
 		}
 		
 		void Update () {
