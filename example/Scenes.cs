@@ -80,7 +80,7 @@ public partial class Host
 		game._leaveRoomGUI = New("LeaveRoomGUI", null, false);
 		game._leaveRoomGUI.AddComponent<BBLeaveRoomGUI>();
 		game.cameraGame = New("GameCamera", null, false);
-		game.cameraGame.AddComponent<Camera>();
+		game.cameraGame.AddComponent<Camera>().far = 300;
 		game.cameraGame.AddComponent<BBSetCamera>();
 		GameObject muiCamera = New("MUI_Camera");
 		game._MUICamera = muiCamera.AddComponent<Camera>();

@@ -68,8 +68,7 @@ public static class PhotonNetwork
 			}
 			state = State.Connected;
 			Callback("OnConnectedToPhoton");
-			Callback("OnJoinedLobby");
-			Callback("OnReceivedRoomListUpdate");
+			JoinedLobby();
 		});
 		return true;
 	}
@@ -155,11 +154,14 @@ public static class PhotonNetwork
 			return;
 		}
 		Exit();
-		Engine.NextFrame(() =>
-		{
-			Callback("OnJoinedLobby");
-			Callback("OnReceivedRoomListUpdate");
-		});
+		Engine.NextFrame(JoinedLobby);
+	}
+
+	// The lobby's room list comes from the server once the lobby is joined.
+	static void JoinedLobby()
+	{
+		Callback("OnJoinedLobby");
+		Engine.NextFrame(() => Callback("OnReceivedRoomListUpdate"));
 	}
 
 	public static void Disconnect()

@@ -147,7 +147,7 @@ namespace UnityEngine
 			}
 			foreach (Routine r in routines.ToArray()) if (Ready(r)) Step(r);
 			drawing = new List<string>();
-			foreach (MonoBehaviour mb in Behaviours()) if (mb.started && Runs(mb)) Call(mb, "OnGUI", null, false);
+			foreach (MonoBehaviour mb in Behaviours()) if (Runs(mb)) Call(mb, "OnGUI", null, false);
 			drawn = drawing;
 			DestroyDue();
 			foreach (Routine r in routines.ToArray()) if (r.wait is WaitForEndOfFrame && r.owner != null) Step(r);
