@@ -112,7 +112,7 @@ public partial class Host
 		foreach (KeyValuePair<string, getMUIEvents.MUICommand> command in commands)
 		{
 			GameObject button = New(command.Key, muiCamera);
-			button.transform.position = new Vector3(x += 1.5f, -3, 0);
+			button.transform.position = new Vector3(x += 1.5f, -2.5f, 0);
 			button.AddComponent<MeshRenderer>();
 			button.AddComponent<BoxCollider>();
 			button.AddComponent<getMUIEvents>()._MUICommand = command.Value;
