@@ -264,14 +264,14 @@ namespace UnityEngine
 		{
 			MethodInfo m = Method(mb.GetType(), name, hasArg);
 			if (m == null) return false;
-			object[] args = null;
-			if (m.GetParameters().Length == 1)
-			{
-				Type type = m.GetParameters()[0].ParameterType;
-				args = new object[] { type.IsInstanceOfType(arg) || !(arg is IConvertible) ? arg : Convert.ChangeType(arg, type) };
-			}
 			Guard(() =>
 			{
+				object[] args = null;
+				if (m.GetParameters().Length == 1)
+				{
+					Type type = m.GetParameters()[0].ParameterType;
+					args = new object[] { type.IsInstanceOfType(arg) || !(arg is IConvertible) ? arg : Convert.ChangeType(arg, type) };
+				}
 				IEnumerator routine = m.Invoke(mb, args) as IEnumerator;
 				if (routine != null) StartRoutine(mb, routine);
 			});

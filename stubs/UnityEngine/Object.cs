@@ -72,7 +72,6 @@ namespace UnityEngine
 		public Transform transform;
 		public string tag { get; set; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -87,10 +86,9 @@ namespace UnityEngine
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public void SetActive(bool value) { active = value; }
 
-		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(Type type)
+		public T AddComponent<T>() where T : Component
 		{
-			Component c = (Component)Activator.CreateInstance(type);
+			T c = Activator.CreateInstance<T>();
 			Attach(c);
 			return c;
 		}
@@ -187,7 +185,6 @@ namespace UnityEngine
 				if (value != null) value.children.Add(this);
 			}
 		}
-		public int childCount { get { return children.Count; } }
 
 		public Transform FindChild(string name) { return children.Find(t => t.name == name); }
 		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)

@@ -169,14 +169,13 @@ namespace UnityEngine
 		{
 			try
 			{
-				HttpResponseMessage response = await client.GetAsync(url);
-				if (response.IsSuccessStatusCode) text = await response.Content.ReadAsStringAsync();
+				HttpResponseMessage response = await client.GetAsync(url).ConfigureAwait(false);
+				if (response.IsSuccessStatusCode) text = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
 				else error = (int)response.StatusCode + " " + response.ReasonPhrase;
 			}
 			catch (Exception e) { error = e.Message; }
 		}
 
-		public bool isDone { get { return download.IsCompleted; } }
 		internal void Wait() { download.Wait(); }
 	}
 }
