@@ -117,7 +117,7 @@ namespace UnityEngine
 		/// </summary>
 		public static void SendToAll(string message, object arg)
 		{
-			foreach (MonoBehaviour mb in Behaviours()) if (mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, message, arg, arg != null);
+			foreach (MonoBehaviour mb in Behaviours()) if (Runs(mb)) Call(mb, message, arg);
 		}
 
 		public static void Frame()
@@ -130,10 +130,10 @@ namespace UnityEngine
 				if (!mb.started && Runs(mb))
 				{
 					mb.started = true;
-					Call(mb, "Start", null, false);
+					Call(mb, "Start", null);
 				}
 			}
-			foreach (MonoBehaviour mb in Behaviours()) if (mb.started && Runs(mb)) Call(mb, "Update", null, false);
+			foreach (MonoBehaviour mb in Behaviours()) if (mb.started && Runs(mb)) Call(mb, "Update", null);
 			foreach (Action callback in callbacks) Guard(callback);
 			foreach (Invocation inv in invokes.ToArray())
 			{
@@ -142,12 +142,12 @@ namespace UnityEngine
 				{
 					if (inv.repeat > 0) inv.at += inv.repeat;
 					else invokes.Remove(inv);
-					Call(inv.owner, inv.method, null, false);
+					Call(inv.owner, inv.method, null);
 				}
 			}
 			foreach (Routine r in routines.ToArray()) if (Ready(r)) Step(r);
 			drawing = new List<string>();
-			foreach (MonoBehaviour mb in Behaviours()) if (Runs(mb)) Call(mb, "OnGUI", null, false);
+			foreach (MonoBehaviour mb in Behaviours()) if (Runs(mb)) Call(mb, "OnGUI", null);
 			drawn = drawing;
 			DestroyDue();
 			foreach (Routine r in routines.ToArray()) if (r.wait is WaitForEndOfFrame && r.owner != null) Step(r);
@@ -223,7 +223,7 @@ namespace UnityEngine
 		{
 			bool taken = false;
 			foreach (GameObject go in targets)
-				foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) taken |= Call(mb, name, value, value != null);
+				foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) taken |= Call(mb, name, value);
 			if (!taken && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + name + " has no receiver!");
 		}
@@ -260,9 +260,9 @@ namespace UnityEngine
 		/// Calls a method of that name, whatever its access, with the argument when it takes one;
 		/// an IEnumerator result runs as a coroutine. False when the behaviour has no such method.
 		/// </summary>
-		internal static bool Call(MonoBehaviour mb, string name, object arg, bool hasArg)
+		internal static bool Call(MonoBehaviour mb, string name, object arg)
 		{
-			MethodInfo m = Method(mb.GetType(), name, hasArg);
+			MethodInfo m = Method(mb.GetType(), name, arg != null);
 			if (m == null) return false;
 			Guard(() =>
 			{

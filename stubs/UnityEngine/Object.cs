@@ -96,7 +96,7 @@ namespace UnityEngine
 		{
 			c.gameObject = this;
 			components.Add(c);
-			if (inScene && activeInHierarchy && c is MonoBehaviour) Engine.Call((MonoBehaviour)c, "Awake", null, false);
+			if (inScene && activeInHierarchy && c is MonoBehaviour) Engine.Call((MonoBehaviour)c, "Awake", null);
 		}
 
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
