@@ -33,19 +33,18 @@ namespace UnityEngine
 			if (obj != null) Engine.destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
 		}
 
+		// The scripts copy whole objects: a prefab comes into the scene as NAME(Clone).
 		public static Object Instantiate(Object original)
 		{
-			GameObject go = original as GameObject ?? ((Component)original).gameObject;
-			GameObject copy = Engine.Copy(go, null);
-			copy.name = go.name + "(Clone)";
-			return original is GameObject ? (Object)copy : copy.components[go.components.IndexOf((Component)original)];
+			GameObject copy = Engine.Copy((GameObject)original, null);
+			copy.name = original.name + "(Clone)";
+			return copy;
 		}
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			Object copy = Instantiate(original);
-			Transform t = copy is GameObject ? ((GameObject)copy).transform : ((Component)copy).transform;
-			t.position = position;
-			t.rotation = rotation;
+			GameObject copy = (GameObject)Instantiate(original);
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
 			return copy;
 		}
 
