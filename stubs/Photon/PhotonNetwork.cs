@@ -206,10 +206,9 @@ public static class PhotonNetwork
 	public static void RemoveRPCs(PhotonView targetPhotonView) { CanUseNetwork(); }
 	public static void RemoveAllBufferedMessages() { CanUseNetwork(); }
 
-	static bool CanUseNetwork()
+	static void CanUseNetwork()
 	{
 		if (!connected) Debug.LogError("Cannot send messages when not connected. Either connect to Photon OR use offline mode!");
-		return connected;
 	}
 
 	// For the host: the network going off while connected does the same as Disconnect.
