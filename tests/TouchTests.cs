@@ -61,6 +61,15 @@ public class TouchTests : HostTest
 		Assert.Contains("isOVER_moveBack_button = 0\nisOVER_moveRight_button = 0\n", output);
 	}
 
+	[Theory]
+	[InlineData("MUI_CameraLeft OnMouseOverMOBILE 1", "MUI_CameraLeft isOVER_cameraRotateLeft_button", "-1")]
+	[InlineData("MUI_Joystick OnMouseMovedMOBILE 1", "MUI_Joystick position", "(1.0, -1.0, 0.0)")]
+	public void TouchWhileTheRetaggedPlayerHasNoSuccessorStillWorksTheControl(string touch, string field, string value)
+	{
+		string output = InMatch("set \"[LNX]Bob\" tag Remote", "mouse 588.8 307.2", "send " + touch, "get " + field);
+		Assert.Contains(field.Replace(' ', '.') + " = " + value + "\n", output);
+	}
+
 	[Fact]
 	public void RetaggedPlayerIsSwappedForTheCurrentOne()
 	{

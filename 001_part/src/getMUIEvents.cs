@@ -346,7 +346,10 @@ public class getMUIEvents : MonoBehaviour
 		if(playerMoveController.tag == "Remote")
 		{
 			playerMoveController = GameObject.FindGameObjectWithTag(PlayerTAG);
-			Debug.Log ("CHANGED ********** [getMUIEvent][OnBeganMOBILE] " + playerMoveController.tag + " - " + playerMoveController.name);
+			if(playerMoveController != null)
+			{
+				Debug.Log ("CHANGED ********** [getMUIEvent][OnBeganMOBILE] " + playerMoveController.tag + " - " + playerMoveController.name);
+			}
 		}
 		
 		_OnMouseOverMOBILE();
@@ -382,7 +385,10 @@ public class getMUIEvents : MonoBehaviour
 		if(playerMoveController.tag == "Remote")
 		{
 			playerMoveController = GameObject.FindGameObjectWithTag(PlayerTAG);
-			Debug.Log ("CHANGED ********** [getMUIEvent][OnBeganMOBILE] " + playerMoveController.tag + " - " + playerMoveController.name);
+			if(playerMoveController != null)
+			{
+				Debug.Log ("CHANGED ********** [getMUIEvent][OnBeganMOBILE] " + playerMoveController.tag + " - " + playerMoveController.name);
+			}
 		}
 		
 		renderer.material.color = new Color(renderer.material.color.r, renderer.material.color.g, renderer.material.color.b, 1f);
